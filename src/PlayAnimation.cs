@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PlayAnimation : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
