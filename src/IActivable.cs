@@ -1,0 +1,5 @@
+public interface IActivable
+{
+    void OnActivatorEnter();
+    void OnActivatorRestart();
+}

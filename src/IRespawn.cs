@@ -1,0 +1,4 @@
+public interface IRespawn
+{
+    void ReInit();
+}

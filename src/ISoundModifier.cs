@@ -1,0 +1,5 @@
+public interface ISoundModifier
+{
+    void ApplyModifications();
+    void ResetModifications();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelButton : MonoBehaviour
+{
+    public string levelName;
+    public int levelNameNumber;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Platform : MonoBehaviour
+{
+    public AudioMaterial soundSet;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WallFractured : MonoBehaviour
+{
+    public bool activated;
+}
