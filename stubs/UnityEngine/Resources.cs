@@ -41,7 +41,7 @@ namespace UnityEngine
             using var doc = JsonDocument.Parse(json);
             foreach (var entry in doc.RootElement.EnumerateObject())
             {
-                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(entry.Name)).First(t => t != null);
+                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(entry.Name) ?? a.GetType("UnityEngine." + entry.Name)).First(t => t != null);
                 var c = go.GetComponent(type) ?? go.AddComponent(type);
                 foreach (var value in entry.Value.EnumerateObject())
                 {
