@@ -114,11 +114,8 @@ namespace UnityEngine
 
         T Get<T>(int id) => parameters.TryGetValue(id, out var v) ? (T)v : default;
         public void SetTrigger(int id) => parameters[id] = true;
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetBool(int id, bool value) => parameters[id] = value;
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public bool GetBool(int id) => Get<bool>(id);
-        public bool GetBool(string name) => GetBool(StringToHash(name));
         public void SetInteger(int id, int value) => parameters[id] = value;
         public int GetInteger(int id) => Get<int>(id);
         public void SetFloat(int id, float value) => parameters[id] = value;
@@ -130,9 +127,6 @@ namespace UnityEngine
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ikPosition[(int)goal] = goalPosition;
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) => ikRotationWeight[(int)goal] = value;
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => ikRotation[(int)goal] = goalRotation;
-        public float GetIKPositionWeight(AvatarIKGoal goal) => ikPositionWeight[(int)goal];
         public Vector3 GetIKPosition(AvatarIKGoal goal) => ikPosition[(int)goal];
-        public float GetIKRotationWeight(AvatarIKGoal goal) => ikRotationWeight[(int)goal];
-        public Quaternion GetIKRotation(AvatarIKGoal goal) => ikRotation[(int)goal];
     }
 }

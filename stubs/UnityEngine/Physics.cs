@@ -8,7 +8,6 @@ namespace UnityEngine
         static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         public Vector3 velocity;
         public bool isKinematic, useGravity = true;
-        public float mass = 1;
         Vector3 force;
         bool sleeping;
 
@@ -28,7 +27,7 @@ namespace UnityEngine
         {
             if (!isKinematic && !sleeping)
             {
-                velocity += ((useGravity ? gravity : Vector3.zero) + force / mass) * dt;
+                velocity += ((useGravity ? gravity : Vector3.zero) + force) * dt;
                 position += velocity * dt;
             }
             force = Vector3.zero;

@@ -62,7 +62,6 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public void LookAt(Transform target) => LookAt(target.position);
         public Transform FindChild(string n) => children.Find(c => c.name == n);
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
