@@ -37,10 +37,13 @@ public class PlayerDot : MonoBehaviour
     {
         // Horizontal speed only, so falling does not count as moving forward.
         Vector3 velocity = rig.velocity;
-        anim.SetFloat(HashPara.forward, Mathf.Sqrt(velocity.x * velocity.x + velocity.z * velocity.z));
+        float forward = Mathf.Sqrt(velocity.x * velocity.x + velocity.z * velocity.z);
+        anim.SetFloat(HashPara.forward, forward);
 
-        // Unity does not update a StateMachineBehaviour by itself.
-        if (idle)
+        // Unity does not update a StateMachineBehaviour by itself; a moving player does not idle.
+        if (idle && forward > 0)
+            idle.RestartIdle();
+        else if (idle)
             idle.Update();
     }
 

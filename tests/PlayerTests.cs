@@ -72,6 +72,13 @@ public class PlayerTests : Play
         Assert.Equal(0, anim.GetInteger(h));
         Step(0.4f);
         Assert.Equal(first, anim.GetInteger(h));
+        var rig = anim.GetComponent<Rigidbody>();
+        rig.velocity = new Vector3(3, 0, 0);
+        Step(6);
+        Assert.Equal(0, anim.GetInteger(h));
+        rig.velocity = Vector3.zero;
+        Step(1.2f);
+        Assert.Equal(3 - first, anim.GetInteger(h));
     }
 
     [Fact]
