@@ -98,6 +98,9 @@ public class LevelTests : Play
         PlayerPrefs.SetInt("Tutorial", 0);
         Assert.True(Kept(false, true, true, false));
         Assert.False(Kept(true, true) || Kept(false, true, true, true));
+        Application.isMobilePlatform = true;
+        Assert.True(Kept(false, false));
+        Assert.False(Kept(false, true));
     }
 
     [Fact]

@@ -341,7 +341,10 @@ public class SoundTests : Play
         Run(1.9f);
         Assert.True(fader.gameObject.activeSelf);
         Run(0.2f);
-        Assert.False(fader.gameObject.activeSelf);
+        Assert.False(fader.gameObject.activeSelf || s.isPlaying);
+        fader.gameObject.SetActive(true);
+        fader.Play();
+        Assert.Equal("clip,clip,clip", Played(s));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for Unity's GameObject (UnityEngine): components, activation (Awake on first
-// activation), [RequireComponent] and SendMessage, which reaches disabled components too.
+// activation; deactivation stops its AudioSources), [RequireComponent] and SendMessage, which
+// reaches disabled components too.
 using System;
 using System.Collections.Generic;
 
@@ -31,7 +32,18 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             active = value;
+            if (!value)
+                StopSounds(this);
             Host.Wake(this);
+        }
+
+        // The engine stops the AudioSources of a deactivated hierarchy.
+        static void StopSounds(GameObject go)
+        {
+            foreach (var source in go.GetComponents<AudioSource>())
+                source.Stop();
+            foreach (var child in go.transform.children)
+                StopSounds(child.gameObject);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

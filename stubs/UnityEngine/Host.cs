@@ -53,6 +53,7 @@ namespace UnityEngine
             Time.fixedDeltaTime = 0.02f;
             Input.acceleration = Vector3.zero;
             Input.mouseButtonUp = -1;
+            Application.isMobilePlatform = false;
             SceneManagement.SceneManager.active = "";
         }
 

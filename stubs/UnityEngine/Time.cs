@@ -1,6 +1,6 @@
 // Stand-in for Unity's Time, Input, PlayerPrefs, Application, Debug and Gizmos (UnityEngine).
-// Time is advanced by Host.Frame; the host sets Input.acceleration and Input.mouseButtonUp (the
-// button released this frame); PlayerPrefs are kept in memory; gizmos draw nothing.
+// Time is advanced by Host.Frame; the host sets Input.acceleration, Input.mouseButtonUp (the
+// button released this frame) and Application.isMobilePlatform; PlayerPrefs are kept in memory; gizmos draw nothing.
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isMobilePlatform => false;
+        public static bool isMobilePlatform;
     }
 
     public static class Debug
