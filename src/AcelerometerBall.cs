@@ -29,10 +29,11 @@ public class AcelerometerBall : MonoBehaviour
 
     void Update()
     {
-        if (transform.position.y < repositionHeight && rigidbody != null)
+        if (transform.position.y < repositionHeight && rigidbody != null && !rigidbody.isKinematic)
         {
             // A kinematic body ignores gravity and forces, so the fallen ball is held until
-            // Reposition restores it at its start position a second later.
+            // Reposition restores it at its start position a second later; the held ball queues
+            // no further Reposition.
             rigidbody.isKinematic = true;
 
             Invoke("Reposition", 1f);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,15 +76,20 @@ public class Heatmapper : MonoBehaviour
                 yield return null;
             }
         }
+        // Recolours every cell against the final death total.
+        foreach (Dictionary<int, Dictionary<int, RenderPoint>> yMap in xMap.Values)
+            foreach (Dictionary<int, RenderPoint> zMap in yMap.Values)
+                foreach (RenderPoint point in zMap.Values)
+                    point.rend.material.color = Color.Lerp(cold, hot, point.count / (deaths * percentage));
     }
 
     void AddDeath(string[] positions, string level)
     {
         // Snaps the position to a grid of size radius: with radius 10, x = 23.7 gives cell 2,
         // drawn at 20.
-        int x = Mathf.RoundToInt((float.Parse(positions[0]) / radius));
-        int y = Mathf.RoundToInt((float.Parse(positions[1]) / radius));
-        int z = Mathf.RoundToInt((float.Parse(positions[2]) / radius));
+        int x = Mathf.RoundToInt((float.Parse(positions[0], CultureInfo.InvariantCulture) / radius));
+        int y = Mathf.RoundToInt((float.Parse(positions[1], CultureInfo.InvariantCulture) / radius));
+        int z = Mathf.RoundToInt((float.Parse(positions[2], CultureInfo.InvariantCulture) / radius));
 
         // Three nested maps keyed by x, y and z hold one marker per cell, created on the first
         // death in that cell.

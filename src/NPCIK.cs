@@ -46,8 +46,8 @@ public class NPCIK : MonoBehaviour
                 final.x = final.z = 0;
 
                 // instantTurn lerps from final to final, which is a full turn. Otherwise the NPC
-                // turns 20% of the way per call.
-                transform.eulerAngles = Vector3.Lerp(instantTurn == true ? final : origin, final, 0.2f);
+                // turns 20% of the way per call, the short way round.
+                transform.rotation = Quaternion.Slerp(Quaternion.Euler(instantTurn == true ? final : origin), Quaternion.Euler(final), 0.2f);
             }
         }
     }
@@ -63,7 +63,7 @@ public class NPCIK : MonoBehaviour
             Vector3 final = transform.eulerAngles;
             final.x = final.z = 0;
 
-            transform.eulerAngles = Vector3.Lerp(instantTurn == true ? final : origin, final, 0.2f);
+            transform.rotation = Quaternion.Slerp(Quaternion.Euler(instantTurn == true ? final : origin), Quaternion.Euler(final), 0.2f);
         }
     }
 }

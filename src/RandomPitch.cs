@@ -20,9 +20,9 @@ public class RandomPitch : MonoBehaviour, ISoundModifier {
     public void ApplyModifications()
     {
         float pitch = Random.Range(minPitch, maxPitch);
-        // Draws again until the pitch differs from the current one by at least minDiff, so
-        // consecutive plays sound different.
-        while(Mathf.Abs(source.pitch - pitch) < minDiff)
+        // Draws again, up to 100 times, until the pitch differs from the current one by at least
+        // minDiff, so consecutive plays sound different.
+        for (int tries = 0; tries < 100 && Mathf.Abs(source.pitch - pitch) < minDiff; tries++)
         {
             pitch = Random.Range(minPitch, maxPitch);
         }

@@ -92,8 +92,8 @@ public class SoundFader : MonoBehaviour, IActivable {
         }
         if(disable)
         {
-            // The object is deactivated at full volume 1 on a fade in, or at 0 on a fade out.
-            if((source.volume >= 1 && dir > 0) ||
+            // The object is deactivated at full fade (baseVolume) on a fade in, or at 0 on a fade out.
+            if((currentVolume >= 1 && dir > 0) ||
                 (source.volume <= 0 && dir < 0))
                 gameObject.SetActive(false);
         }

@@ -22,8 +22,9 @@ public class SoundVolumeMover : MonoBehaviour, IActivable, INotify {
 
     void Update()
     {
-        // Runs only once the sound has reached full volume, then fades it out and disables itself.
-        if(source.volume >= 1)
+        // Runs only once a stopAt1 fade in has reached the fader's full volume, then fades it out
+        // and disables itself.
+        if((starting || returning) && source.volume >= soundFader.baseVolume)
         {
             if (starting)
                 soundFader.fadeTime = 0.25f;

@@ -7,10 +7,10 @@ public class StayInPosition : MonoBehaviour
 
     void LateUpdate()
     {
-        Vector3 difference = (transform.position - target.position);
-        // Each component of constrains weights that axis of the offset; 0 leaves the axis
-        // unchanged. Translate applies the move in local space.
-        transform.Translate(Vector3.Scale(difference, constrains));
+        Vector3 difference = (target.position - transform.position);
+        // Each component of constrains weights that axis of the offset to the target; 0 leaves the
+        // axis unchanged, 1 moves onto the target. The move is in world space, as the offset is.
+        transform.Translate(Vector3.Scale(difference, constrains), Space.World);
     }
 
     void OnTriggerEnter(Collider c)

@@ -144,11 +144,16 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void DeactivateOnAwakeSetsTheActiveStateFromActiveInAndroid()
+    public void DeactivateOnAwakeSetsTheActiveStateFromThePlatformsFlag()
     {
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        var ios = Add<DeactivateOnAwake>(false);
+        ios.activeInIos = true;
+        ios.gameObject.SetActive(true);
+        Application.platform = RuntimePlatform.LinuxPlayer;
         var on = Add<DeactivateOnAwake>(false);
         on.activeInAndroid = true;
         on.gameObject.SetActive(true);
-        Assert.True(on.gameObject.activeSelf && !Add<DeactivateOnAwake>().gameObject.activeSelf);
+        Assert.True(ios.gameObject.activeSelf && on.gameObject.activeSelf && !Add<DeactivateOnAwake>().gameObject.activeSelf);
     }
 }

@@ -115,6 +115,9 @@ public class NpcTests : Play
         Assert.True(a.lookAtWeight == 0.7f && a.lookAtPosition == p.position);
         Assert.Equal(18, n.transform.eulerAngles.y, 2);
         Assert.Equal(0, n.transform.forward.y, 4);
+        n.transform.eulerAngles = new Vector3(0, 300, 0);
+        Host.Frame(0.02f);
+        Assert.Equal(330, n.transform.eulerAngles.y, 2);
         n.enabled = true;
         Host.Frame(0.02f);
         Assert.Equal(0, a.lookAtWeight);

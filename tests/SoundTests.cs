@@ -337,6 +337,7 @@ public class SoundTests : Play
         Run(1);
         Assert.False(s.isPlaying || fader.enabled || fader.gameObject.activeSelf);
         fader.gameObject.SetActive(true);
+        fader.baseVolume = 0.5f;
         fader.Play();
         Run(1.9f);
         Assert.True(fader.gameObject.activeSelf);
@@ -353,14 +354,25 @@ public class SoundTests : Play
         var go = Obj();
         var mover = go.AddComponent<ObjectMover>();
         mover.offset = new Vector3(0, 4, 0);
-        var s = Fader(go).source;
-        go.AddComponent<SoundVolumeMover>();
+        var f = Fader(go);
+        var s = f.source;
+        var sv = go.AddComponent<SoundVolumeMover>();
+        f.Play();
+        Run(1.1f);
+        Assert.Equal(1, s.volume);
+        f.Stop();
+        Run(1.1f);
         mover.OnActivatorEnter();
         Run(0.5f);
         Assert.Equal(0.5f, s.volume, 2);
         Run(0.6f);
         Assert.True(s.isPlaying);
         Run(0.3f);
+        Assert.False(s.isPlaying);
+        sv.stopAt1 = true;
+        f.baseVolume = 0.5f;
+        mover.OnActivatorRestart();
+        Run(1.1f);
         Assert.False(s.isPlaying);
     }
 
@@ -417,6 +429,8 @@ public class SoundTests : Play
             s.Stop();
             Assert.InRange(System.Math.Abs(s.pitch - last), 0.4f, 1);
         }
+        pitch.minDiff = 2;
+        Assert.True(System.Threading.Tasks.Task.Run(pitch.ApplyModifications).Wait(1000));
         Assert.NotEqual(0, s.panStereo);
         Assert.Matches("^[ab](,[ab]){7}$", Played(s));
     }

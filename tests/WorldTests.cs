@@ -94,6 +94,9 @@ public class WorldTests : Play
         Step(0.2f);
         Assert.False(rig.isKinematic);
         Assert.Equal(V(1, 2, 3), ball.transform.position);
+        ball.transform.position = V(9);
+        Step(0.5f);
+        Assert.Equal(9, ball.transform.position.x);
     }
 
     [Fact]
@@ -118,8 +121,9 @@ public class WorldTests : Play
         var s = Add<StayInPosition>();
         var t = Obj("t");
         s.target = t.transform;
-        s.constrains = V(-1);
+        s.constrains = V(1);
         s.transform.position = V(5, 2);
+        s.transform.rotation = Quaternion.Euler(0, 90, 0);
         t.transform.position = V(1);
         Exit(s, t);
         Step();
@@ -187,6 +191,7 @@ public class WorldTests : Play
     [Fact]
     public void HeatmapperMarksThisLevelsDeathsPerCellAndSkipsOtherLines()
     {
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         SceneManager.LoadScene("Level4");
         var h = Add<Heatmapper>();
         h.rawData = new TextAsset(string.Join("\n", Death("4", "23.7, 0, 0"), "", "not json", "{\"name\":\"levelStart\"}", Death("5", "1, 1, 1"), Death("14", "1, 1, 1"), Death("4", "18, 0, 1"), Death("4", "0, 0, -31")));
@@ -203,7 +208,7 @@ public class WorldTests : Play
         Assert.Equal(V(20), a.transform.position);
         Assert.Equal(V(0, 0, -30), b.transform.position);
         Assert.Equal(2, a.count);
-        Assert.Equal(Color.white, a.rend.material.color);
+        Assert.Equal(2 / 3f, a.rend.material.color.r, 3);
         Assert.Equal(1 / 3f, b.rend.material.color.r, 3);
     }
 }

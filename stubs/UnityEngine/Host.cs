@@ -53,7 +53,8 @@ namespace UnityEngine
             Time.fixedDeltaTime = 0.02f;
             Input.acceleration = Vector3.zero;
             Input.mouseButtonUp = -1;
-            Application.isMobilePlatform = false;
+            Application.isMobilePlatform = Application.isEditor = false;
+            Application.platform = RuntimePlatform.LinuxPlayer;
             SceneManagement.SceneManager.active = "";
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Time, Input, PlayerPrefs, Application, Debug and Gizmos (UnityEngine).
 // Time is advanced by Host.Frame; the host sets Input.acceleration, Input.mouseButtonUp (the
-// button released this frame) and Application.isMobilePlatform; PlayerPrefs are kept in memory; gizmos draw nothing.
+// button released this frame) and Application's isMobilePlatform, isEditor and platform; PlayerPrefs
+// are kept in memory; gizmos draw nothing.
 using System;
 using System.Collections.Generic;
 
@@ -34,8 +35,11 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isMobilePlatform;
+        public static bool isMobilePlatform, isEditor;
+        public static RuntimePlatform platform;
     }
+
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer }
 
     public static class Debug
     {

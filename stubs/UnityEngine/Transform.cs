@@ -60,7 +60,8 @@ namespace UnityEngine
             return new Vector3(l.x / localScale.x, l.y / localScale.y, l.z / localScale.z);
         }
 
-        public void Translate(Vector3 translation) => position += rotation * translation;
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
+            position += relativeTo == Space.World ? translation : rotation * translation;
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
         public Transform FindChild(string n) => children.Find(c => c.name == n);
         public int childCount => children.Count;
@@ -74,4 +75,6 @@ namespace UnityEngine
             _parent.children.Add(this);
         }
     }
+
+    public enum Space { World, Self }
 }
