@@ -24,7 +24,7 @@ public class ButtonSound : MonoBehaviour {
                 _instance = FindObjectOfType<ButtonSound>();
                 if(_instance == null)
                 {
-                    GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Button Sound"));
+                    GameObject go = Instantiate(Resources.Load<GameObject>("Button Sound"));
                     // Kept across scene loads so later lookups find the same instance.
                     DontDestroyOnLoad(go);
                     _instance = go.GetComponent<ButtonSound>();

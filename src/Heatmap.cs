@@ -110,7 +110,7 @@ public class Heatmapper : MonoBehaviour
         RenderPoint point;
         if (!zMap.TryGetValue(z, out point))
         {
-            point = ((GameObject)Instantiate(heatObject)).GetComponent<RenderPoint>();
+            point = Instantiate(heatObject).GetComponent<RenderPoint>();
             point.transform.parent = transform;
             // The marker is scaled to the cell size.
             point.transform.localScale = Vector3.one * radius;

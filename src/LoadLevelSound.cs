@@ -9,7 +9,7 @@ public class LoadLevelSound : MonoBehaviour {
         // The source is created on first use from the prefab and kept across scene loads.
         if(source == null)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("LoadLevelSoundPrefab"));
+            GameObject go = Instantiate(Resources.Load<GameObject>("LoadLevelSoundPrefab"));
             DontDestroyOnLoad(go);
             source = go.GetComponent<AudioSource>();
         }
