@@ -51,8 +51,7 @@ public class Boat : MonoBehaviour
 
         // Dividing by scale.z makes the curve value a world-unit offset: curve 4 at scale 2 gives
         // local 2, which is 4 world units.
-        float z = curveZ.Evaluate(pos.x) / _spawner.transform.localScale.z;
-        newPos.z = z;
+        newPos.z = curveZ.Evaluate(pos.x) / _spawner.transform.localScale.z;
 
         // MoveTowards works in world space, so the step is converted back from local to world
         // units.

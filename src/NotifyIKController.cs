@@ -116,8 +116,7 @@ public class NotifyIKController : MonoBehaviour, INotify {
 
 		if(sameDirection){
 			// Facing away or sideways drops the weight to 0.
-			var s = Mathf.Clamp01(Vector3.Dot(player.transform.forward, transform.forward));
-			lerp *= s;
+			lerp *= Mathf.Clamp01(Vector3.Dot(player.transform.forward, transform.forward));
 		}
 
 		for(int i = 0, s = effectors.Length; i < s; i++){

@@ -136,8 +136,7 @@ public class ParticlesBehaviour : StateMachineBehaviour {
 			land.transform.parent = RuntimeObjectHolder.instance;
 		}
 
-		var pos = player.rig.position;
-		land.transform.position = pos;
+		land.transform.position = player.rig.position;
 		em = land.emission;
 		em.enabled = true;
 		land.Emit(landBurst);
