@@ -100,7 +100,7 @@ public class NPCPath : MonoBehaviour
     [EditorButton]
     void AddPointAtSliderPos()
     {
-        List<PointTransform> transform = positions.ToList();
+        List<PointTransform> points = positions.ToList();
 
         int prevPoint = -1;
 
@@ -111,22 +111,22 @@ public class NPCPath : MonoBehaviour
 
         var transformPoint = new PointTransform(normalizedTime, t);
 
-        for (int i = 0; i < transform.Count - 1; i++)
+        for (int i = 0; i < points.Count - 1; i++)
         {
-            if (transform[i].percentage <= normalizedTime && transform[i + 1].percentage >= normalizedTime)
+            if (points[i].percentage <= normalizedTime && points[i + 1].percentage >= normalizedTime)
             {
                 prevPoint = i;
 
-                float distance = transform[i + 1].percentage - transform[i].percentage;
-                float posToMove = normalizedTime - transform[i].percentage;
+                float distance = points[i + 1].percentage - points[i].percentage;
+                float posToMove = normalizedTime - points[i].percentage;
                 float quotient = posToMove / distance;
-                t.position = Vector3.Lerp(transform[i].t.position, transform[i + 1].t.position, quotient);
+                t.position = Vector3.Lerp(points[i].t.position, points[i + 1].t.position, quotient);
             }
         }
 
-        transform.Insert(prevPoint + 1, transformPoint);
+        points.Insert(prevPoint + 1, transformPoint);
 
-        positions = transform.ToArray();
+        positions = points.ToArray();
 
         // Re-spaces all keys evenly afterwards, so the new point's percentage no longer equals the
         // slider value.
