@@ -58,13 +58,13 @@ public class Boat : MonoBehaviour
         mov *= Mathf.Abs(_spawner.transform.localScale.x);
         newPos = _spawner.transform.TransformPoint(newPos);
 
-        Vector3 temp = Vector3.MoveTowards(transform.position, newPos, mov);
+        Vector3 movedPos = Vector3.MoveTowards(transform.position, newPos, mov);
 
         if (!useYCurve)
         {
             // Without the Y curve, height comes from the spawner for both the target and the
             // actual position.
-            newPos.y = temp.y = _spawner.GetY(transform);
+            newPos.y = movedPos.y = _spawner.GetY(transform);
         }
 
         if (_spawner.followCurveDirection && mov != 0) {
@@ -75,7 +75,7 @@ public class Boat : MonoBehaviour
             transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), rotSpeed * Time.deltaTime);
         }
 
-        transform.position = temp;
+        transform.position = movedPos;
 
         TryDespawn();
     }
